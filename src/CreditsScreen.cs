@@ -1,0 +1,51 @@
+using Sce.PlayStation.Core.Graphics;
+using Sce.PlayStation.Core.Input;
+using Sce.PlayStation.HighLevel.GameEngine2D;
+using Sce.PlayStation.HighLevel.GameEngine2D.Base;
+
+namespace PatientZero
+{
+	/// <summary>
+	/// Credits scene; Cross stops the music and fades back to the title screen.
+	/// </summary>
+	public class CreditsScreen : Scene
+	{
+		private Texture2D background;
+
+		private TextureInfo tiBackground;
+
+		private SpriteUV spriteBackground;
+
+		private Sce.PlayStation.Core.Audio.BgmPlayer bgmPlayer;
+
+		private bool eexit;
+
+		~CreditsScreen()
+		{
+			((PixelBuffer)background).Dispose();
+			tiBackground.Dispose();
+		}
+
+		public override void Update(float dt)
+		{
+			// eexit keeps a held or repeated Cross from stopping the disposed player or starting
+			// another fade.
+			if (!eexit)
+			{
+				GamePadButtons buttonsDown = GamePad.GetData(0).ButtonsDown;
+				if ((buttonsDown & GamePadButtons.Cross) == GamePadButtons.Cross)
+				{
+					eexit = true;
+					// The player is stopped and disposed here because this scene is replaced right
+					// after and its finalizer does not release it.
+					bgmPlayer.Stop();
+					bgmPlayer.Dispose();
+					Director instance = Director.Instance;
+					TransitionSolidFade transitionSolidFade = new TransitionSolidFade((Scene)(object)new TitleScreen());
+					((TransitionScene)transitionSolidFade).Duration = 0.5f;
+					instance.ReplaceScene((Scene)transitionSolidFade);
+				}
+			}
+		}
+	}
+}

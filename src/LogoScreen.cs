@@ -1,0 +1,92 @@
+using System;
+using Sce.PlayStation.Core;
+using Sce.PlayStation.Core.Graphics;
+using Sce.PlayStation.Core.Input;
+using Sce.PlayStation.HighLevel.GameEngine2D;
+using Sce.PlayStation.HighLevel.GameEngine2D.Base;
+
+namespace PatientZero
+{
+	/// <summary>
+	/// Splash scene that hands off to the title screen once exitSceneDelay drops below zero; it
+	/// switches at most once.
+	/// </summary>
+	public class LogoScreen : Scene
+	{
+		private float animateDelay;
+
+		private bool eexit;
+
+		private Texture2D ImgBrarivelLogo;
+
+		private Texture2D ImgBrarivelWords;
+
+		private TextureInfo tiBrarivelLogo;
+
+		private TextureInfo tiBrarivelWords;
+
+		private SpriteUV spriteBrarivelLogo;
+
+		private SpriteUV spriteBrarivelWords;
+
+		private float brarivelScale;
+
+		private int alphaDelay;
+
+		private float exitSceneDelay;
+
+		~LogoScreen()
+		{
+			((PixelBuffer)ImgBrarivelLogo).Dispose();
+			((PixelBuffer)ImgBrarivelWords).Dispose();
+			tiBrarivelLogo.Dispose();
+			tiBrarivelWords.Dispose();
+		}
+
+		public override void Update(float dt)
+		{
+			// Counts down one per frame, not by dt, so the wait depends on frame count.
+			exitSceneDelay--;
+			if (exitSceneDelay < 0f && !eexit)
+			{
+				// The eexit flag keeps later frames from queuing a second transition while this
+				// fade runs.
+				TransitionSolidFade item = new TransitionSolidFade((Scene)(object)new TitleScreen())
+				{
+					Duration = 1.5f
+				};
+				Director.Instance.ReplaceScene((Scene)item);
+				eexit = true;
+			}
+		}
+
+		private void Brarivel(float dt)
+		{
+			// Measured in milliseconds since animateDelay; nothing steps before 400 ms have
+			// passed.
+			float num = (float)System.Environment.TickCount - animateDelay;
+			if (num > 400f)
+			{
+				brarivelScale += 0.1f;
+				if (brarivelScale < 1f)
+				{
+					// Each growth step adds a frame to the exit countdown, so the title waits for
+					// the logo to finish widening.
+					exitSceneDelay += 1f;
+					((Node)spriteBrarivelLogo).Scale = new Vector2(brarivelScale, 1f);
+				}
+			}
+			// Once the logo reaches full width the words appear on the next countdown expiry;
+			// 900000 parks the counter so they are not set again soon.
+			if (!(brarivelScale < 1f))
+			{
+				alphaDelay--;
+				if (alphaDelay < 0)
+				{
+					alphaDelay = 900000;
+					((Node)spriteBrarivelWords).Visible = true;
+				}
+			}
+		}
+	}
+}
