@@ -1,3 +1,4 @@
+using Sce.PlayStation.Core;
 using Sce.PlayStation.Core.Graphics;
 using Sce.PlayStation.Core.Input;
 using Sce.PlayStation.HighLevel.GameEngine2D;
@@ -19,6 +20,18 @@ namespace PatientZero
 		private Sce.PlayStation.Core.Audio.BgmPlayer bgmPlayer;
 
 		private bool eexit;
+
+		public CreditsScreen()
+		{
+			background = new Texture2D("/Application/Image/creditsbackground.png", false);
+			tiBackground = new TextureInfo(background);
+			spriteBackground = new SpriteUV(tiBackground);
+			((Node)spriteBackground).Scale = new Vector2(960f, 544f);
+			AddChild(spriteBackground);
+			bgmPlayer = AppMain.bgmTitle.CreatePlayer();
+			bgmPlayer.Loop = true;
+			bgmPlayer.Play();
+		}
 
 		~CreditsScreen()
 		{

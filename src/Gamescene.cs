@@ -73,6 +73,106 @@ public class Gamescene : Scene
 		
 		//   ################################################################# 
 		//   #################################################################
+		#region GameScene_Constructor
+		public Gamescene()
+		{
+			// The Grid copies the level's values from these statics once, so they are set first.
+			this.PopulateLevelInfo();
+			virusNumber = this.currentLevel[level].virusNumber;
+			virusBlueNumber = this.currentLevel[level].virusBlueNumber;
+			virusRedNumber = this.currentLevel[level].virusRedNumber;
+			virusYellowNumber = this.currentLevel[level].virusYellowNumber;
+			GridLevel = this.currentLevel[level].gridLevel;
+
+			SpriteUV background = new SpriteUV(AppMain.tiGameBackground);
+			background.Scale = new Vector2(960f, 544f);
+			this.AddChild(background);
+
+			this.grid = new Grid();
+			for (int x = 0; x < Grid.gridxnum; x++)
+			{
+				for (int y = 0; y < Grid.gridynum; y++)
+				{ this.AddChild(this.grid.matrix[x, y].sprite); }
+			}
+			for (int i = 0; i < 10; i++)
+			{ this.AddChild(this.grid.digisplosion[i].spritetile); }
+
+			this.curser = new Cursor();
+			this.AddChild(this.curser.pill1.sprite);
+			this.AddChild(this.curser.pill2.sprite);
+
+			// The next-pill preview spins through the frames of a 5 by 5 sheet; checkcurrent3dPill
+			// gives it the sheet of the next pill's colours from the six sprites below.
+			this.ImgNextPill = new Texture2D("/Application/Image/rotate3dbluepill.png", false);
+			this.tiNextPill = new TextureInfo(this.ImgNextPill, new Vector2i(5, 5));
+			this.spriteNextPill = new SpriteTile(this.tiNextPill);
+			this.spriteNextPill.Scale = new Vector2(128f, 128f);
+			this.spriteNextPill.Position = new Vector2(800f, 360f);
+			this.AddChild(this.spriteNextPill);
+			this.spriterotateBlueBluepill = new SpriteTile(AppMain.tiBlueBluePill3d);
+			this.spriterotateBlueRedpill = new SpriteTile(AppMain.tiBlueRedPill3d);
+			this.spriterotateBlueYellowpill = new SpriteTile(AppMain.tiBlueYellowPill3d);
+			this.spriterotateRedRedpill = new SpriteTile(AppMain.tiRedRedPill3d);
+			this.spriterotateRedYellowpill = new SpriteTile(AppMain.tiRedYellowPill3d);
+			this.spriterotateYellowYellowpill = new SpriteTile(AppMain.tiYellowYellowPill3d);
+
+			this.computerFont = new Sce.PlayStation.Core.Imaging.Font(FontAlias.System, 24, FontStyle.Regular);
+			this.highScoreTextLabel = this.AddLabel("High Score", 10f, 480f);
+			this.highScoreLabel = this.AddLabel(highScore.ToString(), 10f, 440f);
+			this.scoreLabel = this.AddLabel(score.ToString(), 10f, 360f);
+			this.virusNumberLabel = this.AddLabel(this.grid.virusesLeft.ToString(), 800f, 120f);
+			this.currentLevelLabel = this.AddLabel(level.ToString(), 800f, 60f);
+
+			// One panel serves as the pause overlay and the game-over box; Update and Drop lay it out.
+			this.pauseBack = new Texture2D("/Application/Image/pauseback.png", false);
+			this.spritePauseBack = new SpriteUV(new TextureInfo(this.pauseBack));
+			this.spritePauseBack.Visible = false;
+			this.AddChild(this.spritePauseBack);
+			this.PausedLabel = this.AddLabel("Paused", 0f, 0f);
+			this.PausedLabel.Visible = false;
+
+			this.nextlevelhandler = new NextLevelHandler();
+			this.AddChild(this.nextlevelhandler.sprite);
+			this.AddChild(this.nextlevelhandler.levelClear);
+			this.AddChild(this.nextlevelhandler.touchToContinue);
+
+			this.soundRotate = new Sce.PlayStation.Core.Audio.Sound("/Application/Sound/FX/rotate.wav");
+			this.soundPlayerRotate = this.soundRotate.CreatePlayer();
+			this.soundMove = new Sce.PlayStation.Core.Audio.Sound("/Application/Sound/FX/move.wav");
+			this.soundPlayerMove = this.soundMove.CreatePlayer();
+			this.soundDrop = new Sce.PlayStation.Core.Audio.Sound("/Application/Sound/FX/drop.wav");
+			this.soundPlayerDrop = this.soundDrop.CreatePlayer();
+
+			// The intro plays once; CheckbgmIntroEnd turns to the loop when it ends.
+			if (musicType == 1)
+			{ this.bgm = AppMain.bgmAIntro; }
+			if (musicType == 2)
+			{ this.bgm = AppMain.bgmBIntro; }
+			this.bgmPlayer = this.bgm.CreatePlayer();
+			this.bgmPlayer.Loop = false;
+			this.bgmPlayer.Volume = 0.3f;
+			this.bgmPlayer.Play();
+			this.isIntro = true;
+
+			this.LoadHighScoreFile();
+			this.ticks = System.Environment.TickCount;
+			gravityTicksPassed = System.Environment.TickCount;
+			this.pillRotateTicks = System.Environment.TickCount;
+		}
+
+		private Label AddLabel(string text, float x, float y)
+		{
+			Label label = new Label();
+			label.Text = text;
+			label.FontMap = new FontMap(this.computerFont);
+			label.Position = new Vector2(x, y);
+			this.AddChild(label);
+			return label;
+		}
+		#endregion
+		
+		//   ################################################################# 
+		//   #################################################################
 		#region Methods
 
 		public void PopulateLevelInfo()

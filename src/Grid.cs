@@ -32,6 +32,10 @@ namespace PatientZero
         public static int gridxnum                 = 12;
         public static int gridynum                 = 10;
         /// <summary>
+        /// Default first row of viruses, as in Level.
+        /// </summary>
+        public static int maxGridLevel             = 6;
+        /// <summary>
         /// Cell pitch on screen in pixels. It has to match pillScale, or sprites will overlap or
         /// leave gaps.
         /// </summary>

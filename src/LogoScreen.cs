@@ -35,6 +35,31 @@ namespace PatientZero
 
 		private float exitSceneDelay;
 
+		public LogoScreen()
+		{
+			ImgBrarivelLogo = new Texture2D("/Application/Image/logo.png", false);
+			ImgBrarivelWords = new Texture2D("/Application/Image/logowords.png", false);
+			tiBrarivelLogo = new TextureInfo(ImgBrarivelLogo);
+			tiBrarivelWords = new TextureInfo(ImgBrarivelWords);
+			// The logo starts with no width; Brarivel widens it to a scale of 1.
+			spriteBrarivelLogo = new SpriteUV(tiBrarivelLogo);
+			((Node)spriteBrarivelLogo).Scale = new Vector2(brarivelScale, 1f);
+			((Node)spriteBrarivelLogo).Pivot = new Vector2(0.5f, 0.5f);
+			((Node)spriteBrarivelLogo).Position = new Vector2(480f, 300f);
+			spriteBrarivelWords = new SpriteUV(tiBrarivelWords);
+			((Node)spriteBrarivelWords).Pivot = new Vector2(0.5f, 0.5f);
+			((Node)spriteBrarivelWords).Position = new Vector2(480f, 180f);
+			((Node)spriteBrarivelWords).Visible = false;
+			AddChild(spriteBrarivelLogo);
+			AddChild(spriteBrarivelWords);
+			animateDelay = System.Environment.TickCount;
+			// About two seconds at 60 frames a second; the words show half a second after the
+			// logo is full width, well before the countdown ends.
+			exitSceneDelay = 120f;
+			alphaDelay = 30;
+			Schedule(Brarivel, 0);
+		}
+
 		~LogoScreen()
 		{
 			((PixelBuffer)ImgBrarivelLogo).Dispose();

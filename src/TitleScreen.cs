@@ -25,6 +25,32 @@ namespace PatientZero
 		/// </summary>
 		bool eexit = false;
 
+		public TitleScreen ()
+		{
+			SpriteUV background = new SpriteUV (AppMain.tiTitleBackground);
+			background.Scale = new Vector2 (960.0f, 544.0f);
+			AddChild (background);
+
+			computerFont = new Font (FontAlias.System, 32, FontStyle.Regular);
+
+			startGameLabel = new Label ();
+			startGameLabel.Text = "Start Game";
+			startGameLabel.FontMap = new FontMap (computerFont);
+			startGameLabel.Position = new Vector2 (400.0f, 200.0f);
+			AddChild (startGameLabel);
+
+			creditsLabel = new Label ();
+			creditsLabel.Text = "Credits";
+			creditsLabel.FontMap = new FontMap (computerFont);
+			creditsLabel.Position = new Vector2 (400.0f, 150.0f);
+			AddChild (creditsLabel);
+
+			bgm = AppMain.bgmTitle;
+			bgmPlayer = bgm.CreatePlayer ();
+			bgmPlayer.Loop = true;
+			bgmPlayer.Play ();
+		}
+
 		/// <summary>
 		/// Only the font maps and font are released here; the labels themselves are left alone.
 		/// </summary>

@@ -1,0 +1,30 @@
+// Stand-in for the PlayStation Mobile SDK: Sce.PlayStation.Core.Graphics. Nothing is drawn; a
+// texture only reads its shipped file.
+using System;
+using Sce.PlayStation.Core.Environment;
+
+namespace Sce.PlayStation.Core.Graphics
+{
+	public class PixelBuffer : IDisposable
+	{
+		internal byte[] data;
+
+		public void Dispose()
+		{
+			data = null;
+		}
+	}
+
+	public class Texture2D : PixelBuffer
+	{
+		/// <exception cref="System.IO.FileNotFoundException">The file is not shipped.</exception>
+		public Texture2D(string fileName, bool mipmap)
+		{
+			data = ShippedFile.Read(fileName);
+		}
+	}
+
+	public class GraphicsContext
+	{
+	}
+}
