@@ -286,12 +286,6 @@ namespace PatientZero
         /// </summary>
         public void CheckMarkForDelte()
         {
-            bool markfordelete = false;
-            // yp is the explosion row used for the column pass. It starts at gridynum - 3 and
-            // drops by one for each y step, so the effect row is a screen row counted from the
-            // bottom, not a grid row.
-            int yp = gridynum - 3;
-
             //go checking by column
             for (int x = 0; x < gridxnum; x++)
             {
@@ -306,94 +300,13 @@ namespace PatientZero
                             {
                                 if (matrix[x, y + 2].color == matrix[x, y + 3].color)
                                 {
-                                    //is virus number 1
-                                    if ((matrix[x, y].type == (int)Matrix.Type.VIRUS) && (matrix[x, y].markForDelete == false))
-                                    {
-                                        virusesLeft--;
-                                        Gamescene.score = Gamescene.score + 100;
-                                        markfordelete = true;
-                                        setDigisplode(x, yp);
-                                    }
-                                    //is virus number 2
-                                    if ((matrix[x, y + 1].type == (int)Matrix.Type.VIRUS) && (matrix[x, y + 1].markForDelete == false))
-                                    {
-                                        // The decrements and increments cancel each other, so yp
-                                        // is the same after each block as before it. Only the row
-                                        // offset passed to setDigisplode differs.
-                                        yp--;
-                                        virusesLeft--;
-                                        Gamescene.score = Gamescene.score + 100;
-                                        markfordelete = true;
-                                        setDigisplode(x, yp + 1);
-                                        yp++;
-                                    }
-                                    //is virus number 3
-                                    if ((matrix[x, y + 2].type == (int)Matrix.Type.VIRUS) && (matrix[x, y + 2].markForDelete == false))
-                                    {
-                                        yp--;
-                                        virusesLeft--;
-                                        Gamescene.score = Gamescene.score + 100;
-                                        markfordelete = true;
-                                        setDigisplode(x, yp + 2);
-                                        yp++;
-                                    }
-                                    //is virus number 4
-                                    if ((matrix[x, y + 3].type == (int)Matrix.Type.VIRUS) && (matrix[x, y + 3].markForDelete == false))
-                                    {
-                                        yp--;
-                                        yp--;
-                                        yp--;
-                                        virusesLeft--;
-                                        Gamescene.score = Gamescene.score + 100;
-                                        markfordelete = true;
-                                        setDigisplode(x, yp + 3);
-                                        yp++;
-                                        yp++;
-                                        yp++;
-                                    }
-
-                                    // In the column pass, the break sound only plays once a virus
-                                    // has been cleared. A run made only of pill pieces is silent.
-                                    if (markfordelete == true)
-                                    {
-                                        soundPlayerBreak.Play();
-                                    }
-
-                                    //Mark sprites for delete
-                                    matrix[x, y].markForDelete = true;
-                                    matrix[x, y + 1].markForDelete = true;
-                                    matrix[x, y + 2].markForDelete = true;
-                                    matrix[x, y + 3].markForDelete = true;
-
-
-                                    //save high score
-                                    if (Gamescene.score > Gamescene.highScore)
-                                    {
-                                        Gamescene.highScore = Gamescene.score;
-                                        string savedata = Gamescene.highScore.ToString();
-                                        using (StreamWriter writer = new StreamWriter(Gamescene.SAVE_FILE))
-                                        {
-                                            writer.Write(savedata);
-
-                                        }
-                                    }
-
+                                    MarkRun(x, y, 0, 1);
                                 }
                             }
                         }
                     }
-
-                    yp--;
                 }
-
-                // Resets the explosion row for the next column.
-                yp = gridynum - 3;
             }
-
-
-            // ind is the explosion row for the row pass. It starts at gridynum and drops by one
-            // per grid row.
-            int ind = gridynum;
 
             //go checking by row
             for (int y = 0; y < gridynum; y++)
@@ -409,51 +322,54 @@ namespace PatientZero
                             {
                                 if (matrix[x + 2, y].color == matrix[x + 3, y].color)
                                 {
-
-                                    //is virus number 1
-                                    if ((matrix[x, y].type == (int)Matrix.Type.VIRUS) && (matrix[x, y].markForDelete == false))
-                                    {
-                                        virusesLeft--;
-                                        Gamescene.score = Gamescene.score + 100;
-                                        setDigisplode(x, ind);
-                                    }
-                                    //is virus number 2
-                                    if ((matrix[x + 1, y].type == (int)Matrix.Type.VIRUS) && (matrix[x + 1, y].markForDelete == false))
-                                    {
-                                        virusesLeft--;
-                                        Gamescene.score = Gamescene.score + 100;
-                                        setDigisplode(x + 1, ind);
-                                    }
-                                    //is virus number 3
-                                    if ((matrix[x + 2, y].type == (int)Matrix.Type.VIRUS) && (matrix[x + 2, y].markForDelete == false))
-                                    {
-                                        virusesLeft--;
-                                        Gamescene.score = Gamescene.score + 100;
-                                        setDigisplode(x + 2, ind);
-                                    }
-                                    //is virus number 4
-                                    if ((matrix[x + 3, y].type == (int)Matrix.Type.VIRUS) && (matrix[x + 3, y].markForDelete == false))
-                                    {
-                                        virusesLeft--;
-                                        Gamescene.score = Gamescene.score + 100;
-                                        setDigisplode(x + 3, ind);
-                                    }
-
-
-                                    //Mark sprites for delete
-                                    matrix[x, y].markForDelete = true;
-                                    matrix[x + 1, y].markForDelete = true;
-                                    matrix[x + 2, y].markForDelete = true;
-                                    matrix[x + 3, y].markForDelete = true;
-
+                                    MarkRun(x, y, 1, 0);
                                 }
                             }
                         }
                     }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Marks the run of four cells from (x, y) stepping by (dx, dy), for both passes. Each
+        /// virus not yet marked scores 100 and gets its explosion on its own row, drawn at screen
+        /// row gridynum - row. A run that clears a virus plays the break sound, and a beaten high
+        /// score is raised and saved.
+        /// </summary>
+        void MarkRun(int x, int y, int dx, int dy)
+        {
+            bool markfordelete = false;
+            for (int i = 0; i < 4; i++)
+            {
+                Matrix cell = matrix[x + i * dx, y + i * dy];
+                if ((cell.type == (int)Matrix.Type.VIRUS) && (cell.markForDelete == false))
+                {
+                    virusesLeft--;
+                    Gamescene.score = Gamescene.score + 100;
+                    markfordelete = true;
+                    setDigisplode(x + i * dx, gridynum - (y + i * dy));
+                }
+                //Mark sprites for delete
+                cell.markForDelete = true;
+            }
+
+            // A run made only of pill pieces is silent.
+            if (markfordelete == true)
+            {
+                soundPlayerBreak.Play();
+            }
+
+            //save high score
+            if (Gamescene.score > Gamescene.highScore)
+            {
+                Gamescene.highScore = Gamescene.score;
+                string savedata = Gamescene.highScore.ToString();
+                using (StreamWriter writer = new StreamWriter(Gamescene.SAVE_FILE))
+                {
+                    writer.Write(savedata);
 
                 }
-                // Moves to the explosion row that matches the next grid row.
-                ind--;
             }
         }
 
