@@ -259,8 +259,8 @@ namespace PatientZero
         }
 
         /// <summary>
-        /// Places the next explosion over cell (_x, _y). With _x = 2 and _y = 3 it lands at (199 +
-        /// 24 + 96, 23 - 28 + 144) = (319, 139).
+        /// Places the next explosion over column _x and screen row _y, which is gridynum - row for a
+        /// grid row. With _x = 2 and _y = 3 it lands at (199 + 24 + 96, 23 - 28 + 144) = (319, 139).
         /// </summary>
         public void setDigisplode(int _x, int _y)
         {

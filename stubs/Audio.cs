@@ -111,7 +111,6 @@ namespace Sce.PlayStation.Core.Audio
 	{
 		internal readonly string FileName;
 
-		/// <exception cref="System.IO.FileNotFoundException">The file is not shipped.</exception>
 		public Sound(string fileName)
 		{
 			ShippedFile.Read(fileName);

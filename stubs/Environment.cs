@@ -34,9 +34,15 @@ namespace Sce.PlayStation.Core.Environment
 	/// </summary>
 	internal static class ShippedFile
 	{
+		/// <exception cref="FileNotFoundException">The file is not shipped.</exception>
 		internal static string Path(string fileName)
 		{
-			return System.IO.Path.Combine(AppContext.BaseDirectory, fileName.TrimStart('/'));
+			string path = System.IO.Path.Combine(AppContext.BaseDirectory, fileName.TrimStart('/'));
+			if (!File.Exists(path))
+			{
+				throw new FileNotFoundException("Not shipped: " + fileName, path);
+			}
+			return path;
 		}
 
 		internal static byte[] Read(string fileName)

@@ -17,7 +17,6 @@ namespace Sce.PlayStation.Core.Graphics
 
 	public class Texture2D : PixelBuffer
 	{
-		/// <exception cref="System.IO.FileNotFoundException">The file is not shipped.</exception>
 		public Texture2D(string fileName, bool mipmap)
 		{
 			data = ShippedFile.Read(fileName);
