@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Runtime.CompilerServices;
 using Sce.PlayStation.HighLevel.GameEngine2D;
 using Xunit;
 
@@ -24,6 +25,27 @@ namespace PatientZero.Tests
 				AppMain.bgmAloop, AppMain.bgmAIntro, AppMain.bgmBloop, AppMain.bgmBIntro,
 				AppMain.bgmSuccess, AppMain.bgmTitle, AppMain.bgmFail }, Assert.NotNull);
 			Assert.Equal("scene LogoScreen\n", Game.Screen.Replace("\r", ""));
+		}
+
+		[Fact]
+		public void ScenesLeftBehindAreFinalizedWithoutThrowing()
+		{
+			Game.Start();
+			MakeEveryScene();
+
+			// A finalizer that throws ends the test run here.
+			GC.Collect();
+			GC.WaitForPendingFinalizers();
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		static void MakeEveryScene()
+		{
+			new LogoScreen();
+			new TitleScreen();
+			new CreditsScreen();
+			new MusicMenu();
+			Game.NewGame(0, 1);
 		}
 	}
 }
