@@ -7,11 +7,8 @@ namespace Sce.PlayStation.Core.Graphics
 {
 	public class PixelBuffer : IDisposable
 	{
-		internal byte[] data;
-
 		public void Dispose()
 		{
-			data = null;
 		}
 	}
 
@@ -19,7 +16,7 @@ namespace Sce.PlayStation.Core.Graphics
 	{
 		public Texture2D(string fileName, bool mipmap)
 		{
-			data = ShippedFile.Read(fileName);
+			ShippedFile.Read(fileName);
 		}
 	}
 
