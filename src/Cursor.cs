@@ -200,9 +200,8 @@ namespace PatientZero
 
             if (x > Grid.gridxnum - 2)
             {
-                // This is a bitwise AND of the two colours, not a logical test. Some colour pairs
-                // give 0, for example 1 & 2, and then x is not clamped.
-                if ((matrix[0, 1] & matrix[1, 1]) > 0)
+                // Only a pill with a right half needs the column to its right.
+                if (matrix[1, 1] > 0)
                 {
                     x = Grid.gridxnum - 2;
                 }

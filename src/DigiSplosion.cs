@@ -16,7 +16,7 @@ namespace PatientZero
 
 		public SpriteTile spritetile;
 
-		private float ticksStart;
+		public float ticksStart;
 
 		/// <summary>
 		/// Sprite starts hidden off-screen at -400; showing it starts the five-frame animation.

@@ -817,6 +817,7 @@ public class Gamescene : Scene
                 // it still collides.
                 if ((this.curser.matrix[1, 1] > 0) && (this.grid.matrix[this.curser.x +1, this.curser.y].color > 0))
                 {
+                    int xBefore = this.curser.x;
                     if (this.curser.x > 0)
                     {
                         this.curser.x--;
@@ -825,7 +826,7 @@ public class Gamescene : Scene
                     {
                         this.curser.currentRotation--;
                         this.curser.Rotate();
-                        this.curser.x++;
+                        this.curser.x = xBefore;
                         flag = false;
                     }
                     if ((this.curser.matrix[1, 1] > 0) && (this.grid.matrix[this.curser.x + 1, this.curser.y].color > 0))
@@ -887,13 +888,14 @@ public class Gamescene : Scene
                 }
                 if ((this.curser.matrix[1, 1] > 0) && (this.grid.matrix[this.curser.x + 1 , this.curser.y].color > 0))
                 {
+                    int xBefore = this.curser.x;
                     if (this.curser.x > 0)
                     {
                         this.curser.x--;
                     }
                     if ((this.curser.matrix[1, 0] > 0) && (this.grid.matrix[this.curser.x, this.curser.y].color > 0))
                     {
-                        this.curser.x++;
+                        this.curser.x = xBefore;
                         this.curser.currentRotation++;
                         this.curser.Rotate();
                         flag = false;
@@ -1027,7 +1029,7 @@ public class Gamescene : Scene
                 if ((this.curser.y > 0) && (this.curser.matrix[0, 0] > 0) && (this.grid.matrix[this.curser.x, this.curser.y - 1].color > 0))
                 {
                     this.curser.x++;
-                    flag = true;
+                    flag = false;
                 }
             }
 

@@ -54,6 +54,9 @@ namespace PatientZero
         int virusYellowNumber;
         public DigiSplosion[] digisplosion;
         int currentDigisplosion = 0;
+        // Whether the last gravity pass moved nothing; kept between passes, so frames between
+        // ticks match only on a settled board.
+        bool canDrop = true;
 
         Sound soundBreak;
         public SoundPlayer soundPlayerBreak;
@@ -136,13 +139,12 @@ namespace PatientZero
         /// </summary>
         public void CheckForFallingPieces()
         {
-            bool canDrop = true;
-
             // The timer is shared through Gamescene, so anything else that resets
             // gravityTicksPassed also delays this pass.
             if (Environment.TickCount - Gamescene.gravityTicksPassed > Gamescene.gravityDropDelay)
             {
                 Gamescene.gravityTicksPassed = Environment.TickCount;
+                canDrop = true;
 
                 for (int i = 0; i < gridxnum; i++)
                 {
@@ -156,17 +158,16 @@ namespace PatientZero
 
                             if (matrix[i, j + 1].color == 0)
                             {
-                                // An unattached piece keeps canDrop false even when it is not a
-                                // BIT, such as a virus with empty space below. In that case it
-                                // does not move, and matching is still postponed.
+                                // Only a BIT moves among unattached pieces. A virus with empty
+                                // space below stays put and does not postpone matching.
                                 if (matrix[i, j].attached == 0)
                                 {
-                                    //do not let moving
-                                    canDrop = false;
-
                                     //bits can move
                                     if (matrix[i, j].type == 3)
                                     {
+                                        //do not let moving
+                                        canDrop = false;
+
                                         // Copies the piece down and marks the old cell for delete.
                                         // DeleteMarked then clears the old cell, so the move only
                                         // completes after that call.
@@ -268,6 +269,7 @@ namespace PatientZero
             digisplosion[currentDigisplosion].y = y - 28 +(_y * pillSize);
             digisplosion[currentDigisplosion].spritetile.Position = new Vector2(digisplosion[currentDigisplosion].x, digisplosion[currentDigisplosion].y);
             digisplosion[currentDigisplosion].spritetile.Visible = true;
+            digisplosion[currentDigisplosion].ticksStart = Environment.TickCount;
             currentDigisplosion++;
 
             // Wraps at the ring size of ten, which must match the array length in the constructor.

@@ -33,6 +33,11 @@ namespace PatientZero.Tests
 			scene.CheckLeftColide();
 			scene.CheckLeftColide();
 			Assert.Equal(5, pill.x);
+
+			// Lying down in the last column, the pill is kept inside the grid.
+			pill = Game.Aim(scene, Matrix.Color.RED, Matrix.Color.BLUE, 0, Grid.gridxnum - 1, 4);
+			pill.Update();
+			Assert.Equal(Grid.gridxnum - 2, pill.x);
 		}
 
 		[Fact]
@@ -110,6 +115,31 @@ namespace PatientZero.Tests
 			}
 			Assert.Equal(0, grid.matrix[0, 4].color);
 			Assert.Equal(0, grid.matrix[10, 6].color);
+
+			// A bit falling past three of its colour is not matched in mid-fall, and viruses with
+			// space below them do not hold matching back once nothing falls.
+			grid = Game.EmptyGrid(scene);
+			for (int x = 1; x <= 3; x++)
+			{
+				Game.Put(grid, x, 8, Matrix.Color.RED, Matrix.Type.VIRUS);
+			}
+			Game.Put(grid, 0, 7, Matrix.Color.RED, Matrix.Type.BIT);
+			void Pass(bool tick)
+			{
+				Gamescene.gravityTicksPassed = Environment.TickCount - (tick ? 1000 : 0);
+				grid.CheckForFallingPieces();
+				grid.DeleteMarked();
+			}
+			Pass(true);
+			Pass(false);
+			Assert.Equal(0f, Gamescene.score);
+			Pass(true);
+			Pass(true);
+			Assert.Equal(0f, Gamescene.score);
+			Assert.Equal((int)Matrix.Color.RED, grid.matrix[0, 9].color);
+			Game.Put(grid, 4, 8, Matrix.Color.RED, Matrix.Type.VIRUS);
+			Pass(false);
+			Assert.Equal(400f, Gamescene.score);
 		}
 
 		[Fact]
