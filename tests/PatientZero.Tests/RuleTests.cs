@@ -98,9 +98,14 @@ namespace PatientZero.Tests
 			Game.Put(grid, 8, 5, Matrix.Color.YELLOW, Matrix.Type.BIT);
 			Game.Put(grid, 10, 5, Matrix.Color.YELLOW, Matrix.Type.VIRUS);
 
-			Gamescene.gravityTicksPassed = Environment.TickCount - 1000;
-			grid.CheckForFallingPieces();
-			grid.DeleteMarked();
+			// One gravity pass on a tick, or a frame between ticks, as Gamescene.Update runs it.
+			void Pass(bool tick)
+			{
+				Gamescene.gravityTicksPassed = Environment.TickCount - (tick ? 1000 : 0);
+				grid.CheckForFallingPieces();
+				grid.DeleteMarked();
+			}
+			Pass(true);
 
 			int[] Cell(int x, int y) => new[] { grid.matrix[x, y].color, grid.matrix[x, y].attached };
 			Assert.Equal(new[] { (int)Matrix.Color.RED, (int)Matrix.Attached.RIGHT }, Cell(3, 6));
@@ -124,12 +129,6 @@ namespace PatientZero.Tests
 				Game.Put(grid, x, 8, Matrix.Color.RED, Matrix.Type.VIRUS);
 			}
 			Game.Put(grid, 0, 7, Matrix.Color.RED, Matrix.Type.BIT);
-			void Pass(bool tick)
-			{
-				Gamescene.gravityTicksPassed = Environment.TickCount - (tick ? 1000 : 0);
-				grid.CheckForFallingPieces();
-				grid.DeleteMarked();
-			}
 			Pass(true);
 			Pass(false);
 			Assert.Equal(0f, Gamescene.score);
