@@ -26,7 +26,7 @@ namespace PatientZero
 			background = new Texture2D("/Application/Image/creditsbackground.png", false);
 			tiBackground = new TextureInfo(background);
 			spriteBackground = new SpriteUV(tiBackground);
-			((Node)spriteBackground).Scale = new Vector2(960f, 544f);
+			spriteBackground.Scale = new Vector2(960f, 544f);
 			AddChild(spriteBackground);
 			bgmPlayer = AppMain.bgmTitle.CreatePlayer();
 			bgmPlayer.Loop = true;
@@ -35,7 +35,7 @@ namespace PatientZero
 
 		~CreditsScreen()
 		{
-			((PixelBuffer)background).Dispose();
+			background.Dispose();
 			tiBackground.Dispose();
 		}
 
@@ -53,10 +53,7 @@ namespace PatientZero
 					// after and its finalizer does not release it.
 					bgmPlayer.Stop();
 					bgmPlayer.Dispose();
-					Director instance = Director.Instance;
-					TransitionSolidFade transitionSolidFade = new TransitionSolidFade((Scene)(object)new TitleScreen());
-					((TransitionScene)transitionSolidFade).Duration = 0.5f;
-					instance.ReplaceScene((Scene)transitionSolidFade);
+					Director.Instance.ReplaceScene(new TransitionSolidFade(new TitleScreen()) { Duration = 0.5f });
 				}
 			}
 		}

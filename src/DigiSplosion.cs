@@ -27,30 +27,30 @@ namespace PatientZero
 			x = xStart;
 			y = ystart;
 			spritetile = new SpriteTile(AppMain.tiDigiSplode);
-			((Node)spritetile).Visible = false;
-			((Node)spritetile).Scale = new Vector2(96f, 96f);
-			((Node)spritetile).Pivot = new Vector2(0.5f, 0.5f);
+			spritetile.Visible = false;
+			spritetile.Scale = new Vector2(96f, 96f);
+			spritetile.Pivot = new Vector2(0.5f, 0.5f);
 			spritetile.TileIndex1D = 0;
 		}
 
 		public void Update()
 		{
-			if (((Node)spritetile).Visible)
+			if (spritetile.Visible)
 			{
 				// Advances one tile every 60 ms through tiles 0 to 4, then rewinds to 0 and hides,
 				// so a run lasts about 300 ms.
-				int num = spritetile.TileIndex1D;
-				float num2 = System.Environment.TickCount - ticksStart;
-				if (num2 > 60f)
+				int tile = spritetile.TileIndex1D;
+				float elapsed = System.Environment.TickCount - ticksStart;
+				if (elapsed > 60f)
 				{
 					ticksStart = System.Environment.TickCount;
-					num++;
-					if (num > 4)
+					tile++;
+					if (tile > 4)
 					{
-						num = 0;
-						((Node)spritetile).Visible = false;
+						tile = 0;
+						spritetile.Visible = false;
 					}
-					spritetile.TileIndex1D = num;
+					spritetile.TileIndex1D = tile;
 				}
 			}
 		}

@@ -412,9 +412,9 @@ public class Gamescene : Scene
 	  {
 		// TickCount is in milliseconds. Storing it in a float can lose precision once the uptime
 		// is large.
-		float num = System.Environment.TickCount - this.pillRotateTicks;
+		float elapsed = System.Environment.TickCount - this.pillRotateTicks;
 
-		          if (num > this.pillRotateDelay)
+		          if (elapsed > this.pillRotateDelay)
 		          {
 			        this.pillRotateTicks = System.Environment.TickCount;
 				    this.currentPillRotation = this.currentPillRotation - 1;
@@ -431,11 +431,9 @@ public class Gamescene : Scene
         /// </summary>
         public void LoadHighScoreFile()
         {
-            StreamReader reader;
             try
             {
-                reader = new StreamReader(SAVE_FILE);
-                try
+                using (StreamReader reader = new StreamReader(SAVE_FILE))
                 {
                     string str;
 
@@ -445,37 +443,21 @@ public class Gamescene : Scene
                         highScoreLabel.Text = highScore.ToString();
                     }
                 }
-                finally
-                {
-                    if (reader != null)
-                    {
-                        reader.Dispose();
-                    }
-                }
             }
             catch
             {
                 // Recreates the save file. A score above 1200 is written as it is, but highScore
                 // and the label are left unchanged. Otherwise the default 1200 is written and
                 // shown.
-                StreamWriter writer = new StreamWriter(SAVE_FILE);
-                try
+                using (StreamWriter writer = new StreamWriter(SAVE_FILE))
                 {
                     if (score > 1200)
                         writer.Write(score.ToString());
                     else
                     {
                         highScoreLabel.Text = "1200";
-                        highScoreLabel.Text = "1200";
                         highScore = 1200;
                         writer.Write("1200");
-                    }
-                }
-                finally
-                {
-                    if (writer != null)
-                    {
-                        writer.Dispose();
                     }
                 }
             }
@@ -584,7 +566,7 @@ public class Gamescene : Scene
 			}
 			if (showNextLevelDialog == true)
  			{   
-				this.nextlevelhandler.sprite.Position = new Vector2((float) this.nextlevelhandler.x, (float) this.nextlevelhandler.y); 
+				this.nextlevelhandler.sprite.Position = new Vector2(this.nextlevelhandler.x, this.nextlevelhandler.y); 
 				this.nextlevelhandler.ShowNextLevelDialog();
 			}
 			else
@@ -740,8 +722,8 @@ public class Gamescene : Scene
         /// </summary>
         public void CheckDrop()
         {
-            float num = System.Environment.TickCount - this.ticks;
-            if (num > 900f)
+            float elapsed = System.Environment.TickCount - this.ticks;
+            if (elapsed > 900f)
             {
                 this.ticks = System.Environment.TickCount;
                 this.curser.y++;

@@ -43,13 +43,13 @@ namespace PatientZero
 			tiBrarivelWords = new TextureInfo(ImgBrarivelWords);
 			// The logo starts with no width; Brarivel widens it to a scale of 1.
 			spriteBrarivelLogo = new SpriteUV(tiBrarivelLogo);
-			((Node)spriteBrarivelLogo).Scale = new Vector2(brarivelScale, 1f);
-			((Node)spriteBrarivelLogo).Pivot = new Vector2(0.5f, 0.5f);
-			((Node)spriteBrarivelLogo).Position = new Vector2(480f, 300f);
+			spriteBrarivelLogo.Scale = new Vector2(brarivelScale, 1f);
+			spriteBrarivelLogo.Pivot = new Vector2(0.5f, 0.5f);
+			spriteBrarivelLogo.Position = new Vector2(480f, 300f);
 			spriteBrarivelWords = new SpriteUV(tiBrarivelWords);
-			((Node)spriteBrarivelWords).Pivot = new Vector2(0.5f, 0.5f);
-			((Node)spriteBrarivelWords).Position = new Vector2(480f, 180f);
-			((Node)spriteBrarivelWords).Visible = false;
+			spriteBrarivelWords.Pivot = new Vector2(0.5f, 0.5f);
+			spriteBrarivelWords.Position = new Vector2(480f, 180f);
+			spriteBrarivelWords.Visible = false;
 			AddChild(spriteBrarivelLogo);
 			AddChild(spriteBrarivelWords);
 			animateDelay = System.Environment.TickCount;
@@ -62,8 +62,8 @@ namespace PatientZero
 
 		~LogoScreen()
 		{
-			((PixelBuffer)ImgBrarivelLogo).Dispose();
-			((PixelBuffer)ImgBrarivelWords).Dispose();
+			ImgBrarivelLogo.Dispose();
+			ImgBrarivelWords.Dispose();
 			tiBrarivelLogo.Dispose();
 			tiBrarivelWords.Dispose();
 		}
@@ -76,11 +76,7 @@ namespace PatientZero
 			{
 				// The eexit flag keeps later frames from queuing a second transition while this
 				// fade runs.
-				TransitionSolidFade item = new TransitionSolidFade((Scene)(object)new TitleScreen())
-				{
-					Duration = 1.5f
-				};
-				Director.Instance.ReplaceScene((Scene)item);
+				Director.Instance.ReplaceScene(new TransitionSolidFade(new TitleScreen()) { Duration = 1.5f });
 				eexit = true;
 			}
 		}
@@ -89,8 +85,8 @@ namespace PatientZero
 		{
 			// Measured in milliseconds since animateDelay; nothing steps before 400 ms have
 			// passed.
-			float num = (float)System.Environment.TickCount - animateDelay;
-			if (num > 400f)
+			float elapsed = System.Environment.TickCount - animateDelay;
+			if (elapsed > 400f)
 			{
 				brarivelScale += 0.1f;
 				if (brarivelScale < 1f)
@@ -98,7 +94,7 @@ namespace PatientZero
 					// Each growth step adds a frame to the exit countdown, so the title waits for
 					// the logo to finish widening.
 					exitSceneDelay += 1f;
-					((Node)spriteBrarivelLogo).Scale = new Vector2(brarivelScale, 1f);
+					spriteBrarivelLogo.Scale = new Vector2(brarivelScale, 1f);
 				}
 			}
 			// Once the logo reaches full width the words appear on the next countdown expiry;
@@ -109,7 +105,7 @@ namespace PatientZero
 				if (alphaDelay < 0)
 				{
 					alphaDelay = 900000;
-					((Node)spriteBrarivelWords).Visible = true;
+					spriteBrarivelWords.Visible = true;
 				}
 			}
 		}

@@ -39,19 +39,19 @@ namespace PatientZero
 			Imgbackground = new Texture2D("/Application/Image/musicbackground.png", false);
 			tibackground = new TextureInfo(Imgbackground);
 			spriteBackground = new SpriteUV(tibackground);
-			((Node)spriteBackground).Scale = new Vector2(960f, 544f);
+			spriteBackground.Scale = new Vector2(960f, 544f);
 			AddChild(spriteBackground);
 			computerFont = new Font(FontAlias.System, 32, FontStyle.Regular);
 			// Entry 0 chooses the type A tracks and entry 1 the type B tracks.
 			startGameLabel = new Label();
 			startGameLabel.Text = "Music Type A";
 			startGameLabel.FontMap = new FontMap(computerFont);
-			((Node)startGameLabel).Position = new Vector2(400f, 200f);
+			startGameLabel.Position = new Vector2(400f, 200f);
 			AddChild(startGameLabel);
 			creditsLabel = new Label();
 			creditsLabel.Text = "Music Type B";
 			creditsLabel.FontMap = new FontMap(computerFont);
-			((Node)creditsLabel).Position = new Vector2(400f, 150f);
+			creditsLabel.Position = new Vector2(400f, 150f);
 			AddChild(creditsLabel);
 			bgm = AppMain.bgmTitle;
 			bgmPlayer = bgm.CreatePlayer();
@@ -61,7 +61,7 @@ namespace PatientZero
 
 		~MusicMenu()
 		{
-			((PixelBuffer)Imgbackground).Dispose();
+			Imgbackground.Dispose();
 			tibackground.Dispose();
 			startGameLabel.FontMap.Dispose();
 			creditsLabel.FontMap.Dispose();
@@ -123,10 +123,7 @@ namespace PatientZero
 					// A new game starts at the first level with no score.
 					Gamescene.level = 0;
 					Gamescene.score = 0f;
-					Director instance = Director.Instance;
-					TransitionSolidFade transitionSolidFade = new TransitionSolidFade((Scene)(object)new Gamescene());
-					((TransitionScene)transitionSolidFade).Duration = 0.5f;
-					instance.ReplaceScene((Scene)transitionSolidFade);
+					Director.Instance.ReplaceScene(new TransitionSolidFade(new Gamescene()) { Duration = 0.5f });
 				}
 			}
 		}
