@@ -179,16 +179,16 @@ public class Gamescene : Scene
 		{
 			// Room for 21 levels, indices 0 to 20. GotoNextLevel sends the player back to the
 			// title screen once level reaches 21.
-			this.currentLevel = new Level[0x15];
+			this.currentLevel = new Level[21];
 			
-			for(int i = 0; i < 0x15; i++)
+			for(int i = 0; i < 21; i++)
 			{
 				this.currentLevel[i] = new Level();
 			}
 
 			// Each block below fills one level and then advances lIndex. The number of viruses per
 			// colour rises by one per level, so virusNumber is three times that count, e.g. level
-			// 6 has 3 x 7 = 21 (0x15).
+			// 6 has 3 x 7 = 21.
 			int lIndex = 0;
 			  
 			// gridLevel drops from 8 to 4 as levels advance, four or five levels per step.
@@ -227,25 +227,25 @@ public class Gamescene : Scene
 			   this.currentLevel[lIndex].virusYellowNumber = 5;
 			   lIndex++;
 			   this.currentLevel[lIndex].gridLevel = 8;
-			   this.currentLevel[lIndex].virusNumber = 0x12;
+			   this.currentLevel[lIndex].virusNumber = 18;
 			   this.currentLevel[lIndex].virusBlueNumber = 6;
 			   this.currentLevel[lIndex].virusRedNumber = 6;
 			   this.currentLevel[lIndex].virusYellowNumber = 6;
 			   	lIndex++;
 			   this.currentLevel[lIndex].gridLevel = 7;
-			   this.currentLevel[lIndex].virusNumber = 0x15;
+			   this.currentLevel[lIndex].virusNumber = 21;
 			   this.currentLevel[lIndex].virusBlueNumber = 7;
 			   this.currentLevel[lIndex].virusRedNumber = 7;
 			   this.currentLevel[lIndex].virusYellowNumber = 7;
 			   	lIndex++;
 			   this.currentLevel[lIndex].gridLevel = 7;
-			   this.currentLevel[lIndex].virusNumber = 0x18;
+			   this.currentLevel[lIndex].virusNumber = 24;
 			   this.currentLevel[lIndex].virusBlueNumber = 8;
 			   this.currentLevel[lIndex].virusRedNumber = 8;
 			   this.currentLevel[lIndex].virusYellowNumber = 8;
 			    lIndex++;
 			   this.currentLevel[lIndex].gridLevel = 7;
-			   this.currentLevel[lIndex].virusNumber = 0x1b;
+			   this.currentLevel[lIndex].virusNumber = 27;
 			   this.currentLevel[lIndex].virusBlueNumber = 9;
 			   this.currentLevel[lIndex].virusRedNumber = 9;
 			   this.currentLevel[lIndex].virusYellowNumber = 9;
@@ -257,74 +257,71 @@ public class Gamescene : Scene
 			   this.currentLevel[lIndex].virusYellowNumber = 10;
 			    lIndex++;
 			   this.currentLevel[lIndex].gridLevel = 6;
-			   this.currentLevel[lIndex].virusNumber = 0x21;
+			   this.currentLevel[lIndex].virusNumber = 33;
 			   this.currentLevel[lIndex].virusBlueNumber = 11;
 			   this.currentLevel[lIndex].virusRedNumber = 11;
 			   this.currentLevel[lIndex].virusYellowNumber = 11;
 			    lIndex++;
 			   this.currentLevel[lIndex].gridLevel = 6;
-			   this.currentLevel[lIndex].virusNumber = 0x24;
+			   this.currentLevel[lIndex].virusNumber = 36;
 			   this.currentLevel[lIndex].virusBlueNumber = 12;
 			   this.currentLevel[lIndex].virusRedNumber = 12;
 			   this.currentLevel[lIndex].virusYellowNumber = 12;
 			    lIndex++;
 			   this.currentLevel[lIndex].gridLevel = 6;
-			   this.currentLevel[lIndex].virusNumber = 0x27;
+			   this.currentLevel[lIndex].virusNumber = 39;
 			   this.currentLevel[lIndex].virusBlueNumber = 13;
 			   this.currentLevel[lIndex].virusRedNumber = 13;
 			   this.currentLevel[lIndex].virusYellowNumber = 13;
 			    lIndex++;
 			   this.currentLevel[lIndex].gridLevel = 6;
-			   this.currentLevel[lIndex].virusNumber = 0x2a;
-			   // curserMoveDelayStart is 14 here, so this level has 14 viruses of each colour and
-			   // 42 in all.
-			   this.currentLevel[lIndex].virusBlueNumber = curserMoveDelayStart;
-			   this.currentLevel[lIndex].virusRedNumber = curserMoveDelayStart;
-			   this.currentLevel[lIndex].virusYellowNumber = curserMoveDelayStart;
+			   this.currentLevel[lIndex].virusNumber = 42;
+			   this.currentLevel[lIndex].virusBlueNumber = 14;
+			   this.currentLevel[lIndex].virusRedNumber = 14;
+			   this.currentLevel[lIndex].virusYellowNumber = 14;
 			    lIndex++;
 			   this.currentLevel[lIndex].gridLevel = 6;
-			   this.currentLevel[lIndex].virusNumber = 0x2d;
+			   this.currentLevel[lIndex].virusNumber = 45;
 			   this.currentLevel[lIndex].virusBlueNumber = 15;
 			   this.currentLevel[lIndex].virusRedNumber = 15;
 			   this.currentLevel[lIndex].virusYellowNumber = 15;
 			    lIndex++;
 			   this.currentLevel[lIndex].gridLevel = 5;
-			   this.currentLevel[lIndex].virusNumber = 0x30;
-			   this.currentLevel[lIndex].virusBlueNumber = 0x10;
-			   this.currentLevel[lIndex].virusRedNumber = 0x10;
-			   this.currentLevel[lIndex].virusYellowNumber = 0x10;
+			   this.currentLevel[lIndex].virusNumber = 48;
+			   this.currentLevel[lIndex].virusBlueNumber = 16;
+			   this.currentLevel[lIndex].virusRedNumber = 16;
+			   this.currentLevel[lIndex].virusYellowNumber = 16;
 			     lIndex++;
 			   this.currentLevel[lIndex].gridLevel = 5;
-			   this.currentLevel[lIndex].virusNumber = 0x33;
-			   this.currentLevel[lIndex].virusBlueNumber = 0x11;
-			   this.currentLevel[lIndex].virusRedNumber = 0x11;
-			   this.currentLevel[lIndex].virusYellowNumber = 0x11;
+			   this.currentLevel[lIndex].virusNumber = 51;
+			   this.currentLevel[lIndex].virusBlueNumber = 17;
+			   this.currentLevel[lIndex].virusRedNumber = 17;
+			   this.currentLevel[lIndex].virusYellowNumber = 17;
 			      lIndex++;
 			   this.currentLevel[lIndex].gridLevel = 5;
-			   this.currentLevel[lIndex].virusNumber = 0x36;
-			   this.currentLevel[lIndex].virusBlueNumber = 0x12;
-			   this.currentLevel[lIndex].virusRedNumber = 0x12;
-			   this.currentLevel[lIndex].virusYellowNumber = 0x12;
+			   this.currentLevel[lIndex].virusNumber = 54;
+			   this.currentLevel[lIndex].virusBlueNumber = 18;
+			   this.currentLevel[lIndex].virusRedNumber = 18;
+			   this.currentLevel[lIndex].virusYellowNumber = 18;
 			      lIndex++;
 			   this.currentLevel[lIndex].gridLevel = 5;
-			   this.currentLevel[lIndex].virusNumber = 0x39;
-			   this.currentLevel[lIndex].virusBlueNumber = 0x13;
-			   this.currentLevel[lIndex].virusRedNumber = 0x13;
-			   this.currentLevel[lIndex].virusYellowNumber = 0x13;
+			   this.currentLevel[lIndex].virusNumber = 57;
+			   this.currentLevel[lIndex].virusBlueNumber = 19;
+			   this.currentLevel[lIndex].virusRedNumber = 19;
+			   this.currentLevel[lIndex].virusYellowNumber = 19;
 			      lIndex++;
 			   this.currentLevel[lIndex].gridLevel = 4;
-			   this.currentLevel[lIndex].virusNumber = 0x3c;
-			   // maxPillRotation is 20 here, giving 20 viruses of each colour and 60 in all. The
-			   // last two levels use identical values.
-			   this.currentLevel[lIndex].virusBlueNumber = maxPillRotation;
-			   this.currentLevel[lIndex].virusRedNumber = maxPillRotation;
-			   this.currentLevel[lIndex].virusYellowNumber = maxPillRotation;
+			   this.currentLevel[lIndex].virusNumber = 60;
+			   // The last two levels use identical values.
+			   this.currentLevel[lIndex].virusBlueNumber = 20;
+			   this.currentLevel[lIndex].virusRedNumber = 20;
+			   this.currentLevel[lIndex].virusYellowNumber = 20;
 			     lIndex++;
 			   this.currentLevel[lIndex].gridLevel = 4;
-			   this.currentLevel[lIndex].virusNumber = 0x3c;
-			   this.currentLevel[lIndex].virusBlueNumber = maxPillRotation;
-			   this.currentLevel[lIndex].virusRedNumber = maxPillRotation;
-			   this.currentLevel[lIndex].virusYellowNumber = maxPillRotation;
+			   this.currentLevel[lIndex].virusNumber = 60;
+			   this.currentLevel[lIndex].virusBlueNumber = 20;
+			   this.currentLevel[lIndex].virusRedNumber = 20;
+			   this.currentLevel[lIndex].virusYellowNumber = 20;
 		}
 		
 	  /// <summary>
@@ -590,7 +587,7 @@ public class Gamescene : Scene
 	            if ((currkey & GamePadButtons.Down) == GamePadButtons.Down) 
 	            {
 		            this.curserMoveAdjustment--;
-		            if (this.curserMoveAdjustment < 0x0) {
+		            if (this.curserMoveAdjustment < 0) {
 			            this.curserMoveAdjustment = 2;
 			            if (this.curser.y > 0)
 			            {
@@ -629,10 +626,10 @@ public class Gamescene : Scene
                 if ((currkey & GamePadButtons.Right) == GamePadButtons.Right )
                 {									
 		            this.curserMoveDelay--;
-		            if (this.curserMoveDelay < 0x0) {
+		            if (this.curserMoveDelay < 0) {
 			            this.curserMoveDelay = 0;
 			            this.curserMoveAdjustment--;
-			            if (this.curserMoveAdjustment < 0x0) {
+			            if (this.curserMoveAdjustment < 0) {
 				            this.curserMoveAdjustment = 2;
 					        this.CheckRightColide();
 			            }
@@ -647,10 +644,10 @@ public class Gamescene : Scene
                 if ((currkey & GamePadButtons.Left) == GamePadButtons.Left) 
                 {
 		            this.curserMoveDelay--;
-		            if (this.curserMoveDelay < 0x0) {
+		            if (this.curserMoveDelay < 0) {
 			            this.curserMoveDelay = 0;
 			            this.curserMoveAdjustment--;
-			            if (this.curserMoveAdjustment < 0x0) {
+			            if (this.curserMoveAdjustment < 0) {
 				            this.curserMoveAdjustment = 2;
 					        this.CheckLeftColide();
 			            }
@@ -935,33 +932,32 @@ public class Gamescene : Scene
                 if (this.curser.matrix[1, 0] > 0)
                 {
                     this.grid.matrix[this.curser.x, this.curser.y - 1].color = this.curser.matrix[1, 0];
-                    this.grid.matrix[this.curser.x, this.curser.y - 1].type = 2;
+                    this.grid.matrix[this.curser.x, this.curser.y - 1].type = (int)Matrix.Type.PILL;
                     this.grid.matrix[this.curser.x, this.curser.y - 1].markForDelete = false;
                 }
                 if (this.curser.matrix[1, 1] > 0)
                 {
                     this.grid.matrix[this.curser.x + 1, this.curser.y - 1].color = this.curser.matrix[1, 1];
-                    this.grid.matrix[this.curser.x + 1, this.curser.y - 1].type = 2;
+                    this.grid.matrix[this.curser.x + 1, this.curser.y - 1].type = (int)Matrix.Type.PILL;
                     this.grid.matrix[this.curser.x + 1, this.curser.y - 1].markForDelete = false;
                 }
                 if (this.curser.matrix[0, 0] > 0)
                 {
                     this.grid.matrix[this.curser.x, this.curser.y - 2].color = this.curser.matrix[0, 0];
-                    this.grid.matrix[this.curser.x, this.curser.y - 2].type = 2;
+                    this.grid.matrix[this.curser.x, this.curser.y - 2].type = (int)Matrix.Type.PILL;
                     this.grid.matrix[this.curser.x, this.curser.y - 2].markForDelete = false;
                 }
 
-                // attached links the two halves: 2 and 1 are the left and right cells of a
-                // horizontal pill, 3 and 4 are the lower and upper cells of a vertical one.
+                // attached links the two halves by naming the side where the other half lies.
                 if ((this.curser.matrix[1, 0] > 0) && (this.curser.matrix[1, 1] > 0))
                 {
-                    this.grid.matrix[this.curser.x, this.curser.y - 1].attached = 2;
-                    this.grid.matrix[this.curser.x + 1, this.curser.y - 1].attached = 1;
+                    this.grid.matrix[this.curser.x, this.curser.y - 1].attached = (int)Matrix.Attached.RIGHT;
+                    this.grid.matrix[this.curser.x + 1, this.curser.y - 1].attached = (int)Matrix.Attached.LEFT;
                 }
                 if ((this.curser.matrix[1, 0] > 0) && (this.curser.matrix[0, 0] > 0))
                 {
-                    this.grid.matrix[this.curser.x, this.curser.y - 1].attached = 3;
-                    this.grid.matrix[this.curser.x, this.curser.y - 2].attached = 4;
+                    this.grid.matrix[this.curser.x, this.curser.y - 1].attached = (int)Matrix.Attached.TOP;
+                    this.grid.matrix[this.curser.x, this.curser.y - 2].attached = (int)Matrix.Attached.BOTTOM;
                 }
 
                 // Starts the next pill above the grid with nine drops left.

@@ -160,10 +160,10 @@ namespace PatientZero
                             {
                                 // Only a BIT moves among unattached pieces. A virus with empty
                                 // space below stays put and does not postpone matching.
-                                if (matrix[i, j].attached == 0)
+                                if (matrix[i, j].attached == (int)Matrix.Attached.NONE)
                                 {
                                     //bits can move
-                                    if (matrix[i, j].type == 3)
+                                    if (matrix[i, j].type == (int)Matrix.Type.BIT)
                                     {
                                         //do not let moving
                                         canDrop = false;
@@ -182,7 +182,7 @@ namespace PatientZero
                                 }
 
                                 //Pill on left can move down
-                                if (matrix[i, j].attached == 1)
+                                if (matrix[i, j].attached == (int)Matrix.Attached.LEFT)
                                 {
                                     // Uses column i-1 as the partner half, and this needs i >= 1.
                                     // Both cells below must be empty for the horizontal pair to
@@ -217,7 +217,7 @@ namespace PatientZero
                                 }
 
                                 //Vertical pill can move down
-                                if (matrix[i, j].attached == 3)
+                                if (matrix[i, j].attached == (int)Matrix.Attached.TOP)
                                 {
 
                                     //do not let moving

@@ -75,9 +75,9 @@ namespace PatientZero
 		
 				// ButtonsDown holds only buttons newly pressed this frame, so holding a direction
 				// moves the selection once.
-				GamePadButtons triangle = GamePad.GetData (0).ButtonsDown;
+				GamePadButtons buttonsDown = GamePad.GetData (0).ButtonsDown;
 		
-				if ((triangle & GamePadButtons.Down) == GamePadButtons.Down) {
+				if ((buttonsDown & GamePadButtons.Down) == GamePadButtons.Down) {
 					currentSelected = currentSelected + 1;
 		
 					// The selection clamps at the ends rather than wrapping, keeping it within 0
@@ -87,7 +87,7 @@ namespace PatientZero
 					}
 				}
 		
-				if ((triangle & GamePadButtons.Up) == GamePadButtons.Up) {
+				if ((buttonsDown & GamePadButtons.Up) == GamePadButtons.Up) {
 					currentSelected = currentSelected - 1;
 		
 					if (currentSelected < 0) {
@@ -95,7 +95,7 @@ namespace PatientZero
 					}
 				}
 		
-				if ((triangle & GamePadButtons.Triangle) == GamePadButtons.Triangle) {
+				if ((buttonsDown & GamePadButtons.Triangle) == GamePadButtons.Triangle) {
 					// The player is disposed before the scene changes, so the next screen starts
 					// without the title music.
 					bgmPlayer.Pause ();
